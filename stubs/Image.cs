@@ -16,16 +16,12 @@ namespace Cvb.Image
 
 	public class IMG : OBJ
 	{
-		readonly int width, height;
-
 		public IMG(int width, int height, int planes)
 		{
-			this.width = width;
-			this.height = height;
 			data = GC.AllocateArray<byte>(12 + planes * height * width, true);
 			Buffer.BlockCopy(new[] { width, height, planes }, 0, data, 0, 12);
 		}
 
-		public byte this[int plane, int x, int y] => data[12 + (plane * height + y) * width + x];
+		public byte this[int plane, int x, int y] => data[12 + (plane * BitConverter.ToInt32(data, 4) + y) * BitConverter.ToInt32(data, 0) + x];
 	}
 }
