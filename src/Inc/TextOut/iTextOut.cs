@@ -26,27 +26,27 @@ namespace Cvb
 		}
 		public static int TextInImage(Cvb.Image.IMG img, int plane, string text, string fontFileName, int xPos, int yPos)
 		{
-			return Evtetix.Cvb.TextOutLib.TextInImage(((Cvb.Image.OBJ)img).ToIntPtr(), plane, text, fontFileName, xPos, yPos);
+			return Evtetix.Cvb.TextOutLib.TextInImage(img.ToIntPtr(), plane, text, fontFileName, xPos, yPos);
 		}
 		public static int TextInImageW(Cvb.Image.IMG img, int plane, string text, string fontFileName, int xPos, int yPos)
 		{
-			return Evtetix.Cvb.TextOutLib.TextInImageW(((Cvb.Image.OBJ)img).ToIntPtr(), plane, text, fontFileName, xPos, yPos);
+			return Evtetix.Cvb.TextOutLib.TextInImageW(img.ToIntPtr(), plane, text, fontFileName, xPos, yPos);
 		}
 		public static int DateTimeInImage(Cvb.Image.IMG img, string fontFileName)
 		{
-			return Evtetix.Cvb.TextOutLib.DateTimeInImage(((Cvb.Image.OBJ)img).ToIntPtr(), fontFileName);
+			return Evtetix.Cvb.TextOutLib.DateTimeInImage(img.ToIntPtr(), fontFileName);
 		}
 		public static int DateTimeInImageW(Cvb.Image.IMG img, string fontFileName)
 		{
-			return Evtetix.Cvb.TextOutLib.DateTimeInImageW(((Cvb.Image.OBJ)img).ToIntPtr(), fontFileName);
+			return Evtetix.Cvb.TextOutLib.DateTimeInImageW(img.ToIntPtr(), fontFileName);
 		}
 		public static int TickCountInImage(Cvb.Image.IMG img, string fontFileName)
 		{
-			return Evtetix.Cvb.TextOutLib.TickCountInImage(((Cvb.Image.OBJ)img).ToIntPtr(), fontFileName);
+			return Evtetix.Cvb.TextOutLib.TickCountInImage(img.ToIntPtr(), fontFileName);
 		}
 		public static int TickCountInImageW(Cvb.Image.IMG img, string fontFileName)
 		{
-			return Evtetix.Cvb.TextOutLib.TickCountInImageW(((Cvb.Image.OBJ)img).ToIntPtr(), fontFileName);
+			return Evtetix.Cvb.TextOutLib.TickCountInImageW(img.ToIntPtr(), fontFileName);
 		}
 
 	}
